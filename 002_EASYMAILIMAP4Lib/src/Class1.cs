@@ -340,5 +340,7 @@ namespace EASYMAILIMAP4Lib
         public virtual extern int GetFolderStatus([MarshalAs(UnmanagedType.BStr)] string FolderName, [MarshalAs(UnmanagedType.Struct), In, Out] ref object Messages, [Out, MarshalAs(UnmanagedType.Struct), In] ref object Recent, [MarshalAs(UnmanagedType.Struct), Out, In] ref object UIDNext, [Out, MarshalAs(UnmanagedType.Struct), In] ref object UIDValidity, [MarshalAs(UnmanagedType.Struct), In, Out] ref object Unseen);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(60)]
         public virtual extern int DownloadEnvelopesEx(int nBegin, int nEnd, int bUID, [MarshalAs(UnmanagedType.BStr)] string HeaderFields);
+        public virtual extern event _IEMIMAP4Events_StatusEventHandler Status;
+        public virtual extern event _IEMIMAP4Events_OnAlertEventHandler OnAlert;
     }
 }

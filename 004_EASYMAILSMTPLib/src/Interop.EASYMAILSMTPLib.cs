@@ -270,6 +270,10 @@ namespace EASYMAILSMTPLib
         [DispId(70)]
         [return: MarshalAs(UnmanagedType.BStr)]
         public virtual extern string ConvertHTMLToAlternativeText([MarshalAs(UnmanagedType.BStr)] string strHTML);
+        public virtual extern void add_ConnectLog(_EASYMAILSMTPEvents_ConnectLogEventHandler handler);
+        public virtual extern void remove_ConnectLog(_EASYMAILSMTPEvents_ConnectLogEventHandler handler);
+        public virtual extern void add_Progress(_EASYMAILSMTPEvents_ProgressEventHandler handler);
+        public virtual extern void remove_Progress(_EASYMAILSMTPEvents_ProgressEventHandler handler);
     }
 
     [ComImport, Guid("68AC0D5C-0424-11D5-822F-00C04F6BA8D9"), TypeLibType((short)4160)]
