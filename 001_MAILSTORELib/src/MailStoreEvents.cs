@@ -1,6 +1,5 @@
 namespace MAILSTORELib
 {
-    using System;
     using System.Runtime.InteropServices;
 
     /// <summary>
