@@ -15,11 +15,10 @@ public class EventProviderTests
 {
     // The runtime's part: the provider that the _Event interface's ComEventInterface names, with
     // the component as its source.
-    private static T Provider<T>(object source)
-    {
-        Type provider = typeof(T).GetCustomAttribute<ComEventInterfaceAttribute>().EventProvider;
-        return (T)Activator.CreateInstance(provider, source);
-    }
+    private static object Provider(Type events, object source) =>
+        Activator.CreateInstance(events.GetCustomAttribute<ComEventInterfaceAttribute>().EventProvider, source);
+
+    private static T Provider<T>(object source) => (T)Provider(typeof(T), source);
 
     [Fact]
     public void Imap4StatusAndOnAlertReachTheirHandlers()
@@ -186,7 +185,7 @@ public class EventProviderTests
             this.name = name;
             this.component = component;
             this.source = Source(events);
-            this.Provider = provider ?? Activator.CreateInstance(events.GetCustomAttribute<ComEventInterfaceAttribute>().EventProvider, component);
+            this.Provider = provider ?? EventProviderTests.Provider(events, component);
         }
 
         public static Type Source(Type events) => events.GetCustomAttribute<ComEventInterfaceAttribute>().SourceInterface;
