@@ -198,6 +198,20 @@ namespace EASYMAILSMTPLib
             System.GC.SuppressFinalize(this);
         }
 
+        private void Finalize()
+        {
+            lock (this) {
+                if (m_ConnectionPoint != null) {
+                    foreach (_EASYMAILSMTPEvents_SinkHelper helper in m_aEventSinkHelpers) {
+                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+        }
+
     }
 
     /// <summary>
