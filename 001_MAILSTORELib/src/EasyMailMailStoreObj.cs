@@ -114,7 +114,7 @@ namespace MAILSTORELib
             // A failing HRESULT from this call is raised as an exception, so Init throws if the
             // component does not offer this event interface.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
-            this.m_ConnectionPoint = (IConnectionPoint) point;
+            this.m_ConnectionPoint = point;
             // The sink list is created only here, so it stays null until Init has run.
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -226,7 +226,7 @@ namespace MAILSTORELib
                 3, 0xed, 0xcf, 0x47, 0xa1, 0x19, 0x6c, 0x4d, 0x9e, 15, 0x59, 5, 0x59, 0xca, 0xd6, 0x76
             });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
-            this.m_ConnectionPoint = (IConnectionPoint) point;
+            this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -268,7 +268,7 @@ namespace MAILSTORELib
                 0x9b, 0x6b, 0xa7, 0x18, 0xc1, 0x45, 0xd3, 0x11, 0x80, 220, 0, 0xc0, 0x4f, 0x6b, 0x92, 0xd0
             });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
-            this.m_ConnectionPoint = (IConnectionPoint) point;
+            this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -310,7 +310,7 @@ namespace MAILSTORELib
                 0xa4, 0x6b, 0xa7, 0x18, 0xc1, 0x45, 0xd3, 0x11, 0x80, 220, 0, 0xc0, 0x4f, 0x6b, 0x92, 0xd0
             });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
-            this.m_ConnectionPoint = (IConnectionPoint) point;
+            this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -351,7 +351,7 @@ namespace MAILSTORELib
                 0x71, 0x8c, 0x96, 1, 0x18, 0xe0, 14, 0x44, 0x9f, 0xfc, 0x97, 0x55, 0x4e, 0xb8, 0x5a, 0x29
             });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
-            this.m_ConnectionPoint = (IConnectionPoint) point;
+            this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 

@@ -63,7 +63,7 @@ namespace EASYMAILSMTPLib
             IConnectionPoint pConnectionPoint = null;
             // Identifies the connection point to look up. It must match the component's event
             // source, or the lookup fails.
-            System.Guid eventsGuid = new System.Guid(new byte[] { (byte)234, (byte)10, (byte)9, (byte)61, (byte)169, (byte)158, (byte)7, (byte)68, (byte)143, (byte)222, (byte)201, (byte)232, (byte)162, (byte)188, (byte)195, (byte)149 });
+            System.Guid eventsGuid = new System.Guid(new byte[] { 234, 10, 9, 61, 169, 158, 7, 68, 143, 222, 201, 232, 162, 188, 195, 149 });
             m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out pConnectionPoint);
             m_ConnectionPoint = pConnectionPoint;
             m_aEventSinkHelpers = new ArrayList();
