@@ -391,7 +391,7 @@ namespace MAILSTORELib
         /// IEnumVARIANT as an IEnumerator, so foreach works on the collection. "new" replaces
         /// IEnumerable.GetEnumerator with this COM-backed version.
         /// </summary>
-        [TypeLibFunc(1), DispId(-4)]
+        [TypeLibFunc(TypeLibFuncFlags.FRestricted), DispId(-4)]
         [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
         new IEnumerator GetEnumerator();
         [DispId(4)]
@@ -412,7 +412,7 @@ namespace MAILSTORELib
         /// to IEnumerator.
         /// </summary>
         [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
-        [TypeLibFunc(1), DispId(-4)]
+        [TypeLibFunc(TypeLibFuncFlags.FRestricted), DispId(-4)]
         new IEnumerator GetEnumerator();
         /// <summary>
         /// DispId 0 makes this the default member, so late-bound callers can index the collection

@@ -219,7 +219,7 @@ namespace EASYMAILSMTPLib
     /// runtime which event interface this class raises. The DispIds below must match the
     /// component's dispatch ids, because calls are bound by them.
     /// </summary>
-    [ComImport, ComSourceInterfaces("EASYMAILSMTPLib._EASYMAILSMTPEvents\0\0"), TypeLibType((short)2), Guid("DAFA4BF6-C807-463C-8745-C9E0C90CF84F"), ClassInterface(ClassInterfaceType.None)]
+    [ComImport, ComSourceInterfaces("EASYMAILSMTPLib._EASYMAILSMTPEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("DAFA4BF6-C807-463C-8745-C9E0C90CF84F"), ClassInterface(ClassInterfaceType.None)]
     public class EasyMailSMTPObjClass : IEasyMailSMTPObj, EasyMailSMTPObj, _EASYMAILSMTPEvents_Event
     {
         [DispId(2)]
@@ -290,7 +290,7 @@ namespace EASYMAILSMTPLib
         public virtual extern void remove_Progress(_EASYMAILSMTPEvents_ProgressEventHandler handler);
     }
 
-    [ComImport, Guid("68AC0D5C-0424-11D5-822F-00C04F6BA8D9"), TypeLibType((short)4160)]
+    [ComImport, Guid("68AC0D5C-0424-11D5-822F-00C04F6BA8D9"), TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IEasyMailSMTPObj
     {
         [DispId(2)]
@@ -356,10 +356,10 @@ namespace EASYMAILSMTPLib
         string ConvertHTMLToAlternativeText([MarshalAs(UnmanagedType.BStr)] string strHTML);
     }
     /// <summary>
-    /// Dispatch-only interface (type 2) that the sink helper implements. Its DispIds must match the
+    /// Dispatch-only interface that the sink helper implements. Its DispIds must match the
     /// ids the component fires, or events never reach the handlers.
     /// </summary>
-    [ComImport, Guid("3D090AEA-9EA9-4407-8FDE-C9E8A2BCC395"), TypeLibType(4096), InterfaceType(2)]
+    [ComImport, Guid("3D090AEA-9EA9-4407-8FDE-C9E8A2BCC395"), TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _EASYMAILSMTPEvents
     {
         [PreserveSig]
