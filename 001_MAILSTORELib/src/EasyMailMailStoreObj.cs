@@ -108,12 +108,12 @@ namespace MAILSTORELib
             // The Guid(byte[]) constructor needs exactly 16 bytes and reads the first three fields
             // little-endian, so this array is not in the order of the hyphenated string form. It
             // must name the event interface the component exposes, or FindConnectionPoint fails.
-            Guid gUID = new Guid(new byte[] { 
+            Guid iid = new Guid(new byte[] { 
                 0xa1, 0x6b, 0xa7, 0x18, 0xc1, 0x45, 0xd3, 0x11, 0x80, 220, 0, 0xc0, 0x4f, 0x6b, 0x92, 0xd0
             });
             // A failing HRESULT from this call is raised as an exception, so Init throws if the
             // component does not offer this event interface.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out point);
             this.m_ConnectionPoint = point;
             // The sink list is created only here, so it stays null until Init has run.
             this.m_aEventSinkHelpers = new ArrayList();
@@ -222,10 +222,10 @@ namespace MAILSTORELib
             IConnectionPoint point;
             // Same 16-byte little-endian rule as the other providers; these bytes must name the
             // recipient event interface.
-            Guid gUID = new Guid(new byte[] { 
+            Guid iid = new Guid(new byte[] { 
                 3, 0xed, 0xcf, 0x47, 0xa1, 0x19, 0x6c, 0x4d, 0x9e, 15, 0x59, 5, 0x59, 0xca, 0xd6, 0x76
             });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out point);
             this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -264,10 +264,10 @@ namespace MAILSTORELib
             IConnectionPoint point;
             // Same 16-byte little-endian rule; these bytes must name the store's main event
             // interface.
-            Guid gUID = new Guid(new byte[] { 
+            Guid iid = new Guid(new byte[] { 
                 0x9b, 0x6b, 0xa7, 0x18, 0xc1, 0x45, 0xd3, 0x11, 0x80, 220, 0, 0xc0, 0x4f, 0x6b, 0x92, 0xd0
             });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out point);
             this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -306,10 +306,10 @@ namespace MAILSTORELib
             IConnectionPoint point;
             // Same 16-byte little-endian rule; these bytes must name the attachment event
             // interface.
-            Guid gUID = new Guid(new byte[] { 
+            Guid iid = new Guid(new byte[] { 
                 0xa4, 0x6b, 0xa7, 0x18, 0xc1, 0x45, 0xd3, 0x11, 0x80, 220, 0, 0xc0, 0x4f, 0x6b, 0x92, 0xd0
             });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out point);
             this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -347,10 +347,10 @@ namespace MAILSTORELib
         {
             IConnectionPoint point;
             // Same 16-byte little-endian rule; these bytes must name the envelope event interface.
-            Guid gUID = new Guid(new byte[] { 
+            Guid iid = new Guid(new byte[] { 
                 0x71, 0x8c, 0x96, 1, 0x18, 0xe0, 14, 0x44, 0x9f, 0xfc, 0x97, 0x55, 0x4e, 0xb8, 0x5a, 0x29
             });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out point);
             this.m_ConnectionPoint = point;
             this.m_aEventSinkHelpers = new ArrayList();
         }

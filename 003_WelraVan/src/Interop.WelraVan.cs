@@ -160,14 +160,14 @@ namespace WelraVan
 				// Each handler gets its own sink and advise cookie. Every sink implements all
 				// seven callbacks but sets one delegate, so the others stay null and do nothing.
 				__xnDialogs_SinkHelper sinkHelper = new __xnDialogs_SinkHelper();
-				int num = 0;
+				int cookie = 0;
 				// Advise runs before the cookie and delegate are stored. A callback arriving
 				// during Advise finds a null delegate and is dropped, not faulted. If Advise
 				// throws, the sink is never added to the list.
-				m_ConnectionPoint.Advise(sinkHelper, out num);
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
 				// The cookie is the only key Unadvise accepts later, so it must stay with this
 				// sink until removal.
-				sinkHelper.m_dwCookie = num;
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_WMCommandDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -235,9 +235,9 @@ namespace WelraVan
 					Init();
 				}
 				__xnDialogs_SinkHelper sinkHelper = new __xnDialogs_SinkHelper();
-				int num = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				int cookie = 0;
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_InitDialogDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -294,9 +294,9 @@ namespace WelraVan
 					Init();
 				}
 				__xnDialogs_SinkHelper sinkHelper = new __xnDialogs_SinkHelper();
-				int num = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				int cookie = 0;
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_FileChangeDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -353,9 +353,9 @@ namespace WelraVan
 					Init();
 				}
 				__xnDialogs_SinkHelper sinkHelper = new __xnDialogs_SinkHelper();
-				int num = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				int cookie = 0;
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_FolderChangeDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -412,9 +412,9 @@ namespace WelraVan
 					Init();
 				}
 				__xnDialogs_SinkHelper sinkHelper = new __xnDialogs_SinkHelper();
-				int num = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				int cookie = 0;
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_DialogOKDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -471,9 +471,9 @@ namespace WelraVan
 					Init();
 				}
 				__xnDialogs_SinkHelper sinkHelper = new __xnDialogs_SinkHelper();
-				int num = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				int cookie = 0;
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_TypeChangeDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -530,9 +530,9 @@ namespace WelraVan
 					Init();
 				}
 				__xnDialogs_SinkHelper sinkHelper = new __xnDialogs_SinkHelper();
-				int num = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				int cookie = 0;
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_DialogCloseDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -667,9 +667,9 @@ namespace WelraVan
 					Init();
 				}
 				__xnTimer_SinkHelper sinkHelper = new __xnTimer_SinkHelper();
-				int num = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				int cookie = 0;
+				m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_OnTimerDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}

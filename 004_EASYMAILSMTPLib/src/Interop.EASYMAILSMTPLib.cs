@@ -29,19 +29,19 @@ namespace EASYMAILSMTPLib
         /// If this sink was made for Progress, no ConnectLog delegate is set and the call is
         /// ignored. Progress works the same way the other way round.
         /// </summary>
-        public void ConnectLog(string a, int b)
+        public void ConnectLog(string strText, int nCode)
         {
             if (m_ConnectLogDelegate != null)
             {
-                m_ConnectLogDelegate(a, b);
+                m_ConnectLogDelegate(strText, nCode);
                 return;
             }
         }
-        public void Progress(int a, int b)
+        public void Progress(int nVal, int nMax)
         {
             if (m_ProgressDelegate != null)
             {
-                m_ProgressDelegate(a, b);
+                m_ProgressDelegate(nVal, nMax);
                 return;
             }
         }
