@@ -126,16 +126,14 @@ namespace WelraVan
 		private void Init()
 		{
 			System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
-			System.Guid guid;
-			byte[] data = new byte[]
-			{
-				0xc8, 0x49, 0x4d, 0xb4, 0xb2, 0x9e, 0x97, 0x4d, 0xa6, 0xde, 0xfc, 0xea, 0xed, 0xd6, 0xb3, 0xfa
-			};
 			// The 16 bytes are read in Guid(byte[]) layout, where the first three fields are
 			// little-endian, so this identifies the same interface as the Guid attribute on
 			// __xnDialogs. A mismatch makes FindConnectionPoint fail and no dialog event can be
 			// attached.
-			guid = new System.Guid(data);
+			System.Guid guid = new System.Guid(new byte[]
+			{
+				0xc8, 0x49, 0x4d, 0xb4, 0xb2, 0x9e, 0x97, 0x4d, 0xa6, 0xde, 0xfc, 0xea, 0xed, 0xd6, 0xb3, 0xfa
+			});
 			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out connectionPoint);
 			m_ConnectionPoint = connectionPoint;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
@@ -641,14 +639,12 @@ namespace WelraVan
 		private void Init()
 		{
 			System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
-			System.Guid guid;
-			byte[] data = new byte[]
-			{
-				0x94, 0xe6, 0x7d, 0x64, 0x9e, 0x57, 0xb2, 0x4c, 0x8c, 0x42, 0x58, 0xa0, 0x1b, 0x2b, 0xdd, 0x7d
-			};
 			// Same little-endian Guid(byte[]) layout as the dialogs provider; these bytes must
 			// match the Guid attribute on __xnTimer or the OnTimer connection point is not found.
-			guid = new System.Guid(data);
+			System.Guid guid = new System.Guid(new byte[]
+			{
+				0x94, 0xe6, 0x7d, 0x64, 0x9e, 0x57, 0xb2, 0x4c, 0x8c, 0x42, 0x58, 0xa0, 0x1b, 0x2b, 0xdd, 0x7d
+			});
 			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out connectionPoint);
 			m_ConnectionPoint = connectionPoint;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
